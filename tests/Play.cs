@@ -1,0 +1,65 @@
+using LefendOfSevenProject;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts each test from an empty save in its own scene, as the host registers it, and plays
+// through the stand-in's event system and frame loop.
+public abstract class Play
+{
+    static bool registered;
+
+    protected void Load(string scene, int seed = 1)
+    {
+        if (!registered)
+            Scenes.Register();
+        registered = true;
+        Random.InitState(seed);
+        SceneManager.LoadScene(scene);
+        Engine.Frame();
+    }
+
+    protected void Fresh(string scene, int seed = 1)
+    {
+        PlayerPrefs.DeleteAll();
+        Engine.Errors.Clear();
+        Load(scene, seed);
+    }
+
+    protected static GameObject Find(string name, int n = 1)
+    {
+        return Program.Find(name, n, false);
+    }
+
+    protected static void Click(string name, int n = 1)
+    {
+        GameObject button = Find(name, n);
+        Assert.True(button != null, "no active " + name);
+        EventSystem.Click(button);
+        Engine.Frame();
+    }
+
+    protected static void Wait(float seconds)
+    {
+        Engine.Run(seconds);
+    }
+
+    protected static string TextOf(string name)
+    {
+        return Find(name).GetComponent<Text>().text;
+    }
+
+    protected static GroundGrid Cell(int x, int y)
+    {
+        return BattleManager.script.GetGroundGrid(x, y);
+    }
+
+    protected static void NoErrors()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+}
