@@ -125,6 +125,7 @@ public static class Prefabs
     {
         GameObject root = new GameObject("Roleta (0)", typeof(RectTransform));
         Roleta roleta = root.AddComponent<Roleta>();
+        root.AddComponent<SpriteRenderer>().sprite = Scenes.Art("disk");
         RotationScript rotation = root.AddComponent<RotationScript>();
         rotation.direcao = new Vector3(0, 0, -1);
         roleta.selectRoletaButton = Scenes.Button("SelectDisk", root.transform, roleta, "destroyOtherRoletas");
