@@ -90,7 +90,8 @@ public static class Program
     // The screen's stand-in: every active object with a Text, a Button or a sprite.
     public static string Show()
     {
-        StringBuilder screen = new StringBuilder("--- " + SceneManager.GetActiveScene().name + " ---\n");
+        StringBuilder screen = new StringBuilder("--- " + SceneManager.GetActiveScene().name + " --- camera at "
+            + (Camera.main == null ? "none" : Camera.main.transform.position.ToString()) + "\n");
         foreach (GameObject root in Engine.SceneRoots)
             Show(root, "", screen);
         return screen.ToString();

@@ -58,6 +58,45 @@ public abstract class Play
         return BattleManager.script.GetGroundGrid(x, y);
     }
 
+    // Stage 1 on a new save: start the quest, place the goblim on the lit tile and start the battle.
+    protected void StartBattle(int seed = 1)
+    {
+        Fresh("stage1", seed);
+        Wait(2);
+        Click("StartQuest");
+        Wait(2);
+        Click("GroundGrid[3][2]");
+        Click("SetMonster");
+        Wait(2);
+        Click("StartBattle");
+        Wait(3);
+    }
+
+    // Taps the monster's tile, picks a disk that offers the action, spins and stops it, and
+    // chooses that action.
+    protected static void UseAction(string tile, string action)
+    {
+        Click(tile);
+        Wait(1);
+        Roleta disk = Find(action + "(Clone)").transform.parent.parent.GetComponent<Roleta>();
+        EventSystem.Click(disk.selectRoletaButton);
+        Engine.Frame();
+        Wait(3);
+        Click("StopDisk(Clone)");
+        Wait(1);
+        Click(action + "(Clone)");
+    }
+
+    protected static Monster Ally()
+    {
+        return BattleManager.script.monsterOnPlay[0];
+    }
+
+    protected static Monster Enemy()
+    {
+        return BattleManager.script.enemyMonstersOnPlay[0];
+    }
+
     protected static void NoErrors()
     {
         Assert.Empty(Engine.Errors);
