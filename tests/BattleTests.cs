@@ -158,3 +158,251 @@ public class MoveAndAttackTests : Play
         NoErrors();
     }
 }
+
+public class ItemAndTurnTests : Play
+{
+    [Fact]
+    public void ItemActionDropsAnItemOnAFreeNeighbourThatATapUses()
+    {
+        StartBattle();
+        UseAction("GroundGrid[3][2]", "Item");
+        Assert.Equal("An item was discovered!", TextOf("TextToolTip(Clone)"));
+        Item item = Cell(4, 2).whatIsInside.GetComponent<Item>();
+        Wait(1);
+        Assert.Equal(item.itemNameDisplay, item.itemNameText.text);
+        Assert.Equal(Cell(4, 2).transform.position.x, item.transform.position.x);
+        Click("GroundGrid[4][2]");
+        Wait(1);
+        Assert.True(item == null);
+        NoErrors();
+    }
+
+    Item Drop(int index, int x, int y)
+    {
+        MainManager.script.createLootInGround(BattleManager.script.itemList[index].GetComponent<Item>(), Cell(x, y));
+        Engine.Frame();
+        return Cell(x, y).whatIsInside.GetComponent<Item>();
+    }
+
+    [Fact]
+    public void PotionHealsNeighboursEggsNeedTwoActionsAndACristalIsSaved()
+    {
+        StartBattle();
+        Drop(0, 4, 2).useItem();
+        Engine.Frame();
+        Assert.Equal(30, Ally().currentHp);
+        Assert.Equal(28, Enemy().currentHp);
+        Assert.False(Cell(4, 2).hasSomething);
+        BattleManager.script.actions = 1;
+        Item egg = Drop(1, 2, 2);
+        egg.useItem();
+        Engine.Frame();
+        Assert.True(egg != null && BattleManager.script.monsterOnPlay.Count == 1);
+        BattleManager.script.actions = 2;
+        egg.useItem();
+        Engine.Frame();
+        Assert.True(egg == null);
+        Monster eagle = Cell(2, 2).whatIsInside.GetComponent<Monster>();
+        Assert.Equal(3, eagle.level);
+        Assert.True(eagle.isAlly);
+        Assert.Equal(1, PlayerPrefs.GetInt("MonsterID_2"));
+        Assert.Equal("You found a new monster!", TextOf("TextToolTip(Clone)"));
+        Drop(2, 3, 1).useItem();
+        Assert.Equal(101, PlayerPrefs.GetInt("soulCristals"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void LevelActionRaisesTheMonsterUntilItsMaxLevel()
+    {
+        StartBattle();
+        UseAction("GroundGrid[3][2]", "level");
+        Assert.Equal(2, Ally().level);
+        Assert.Equal(13, Ally().currentHp);
+        Assert.Equal("Lv 2", TextOf("ToolTipLevel"));
+        Ally().level = Ally().maxLevel;
+        Wait(3);
+        UseAction("GroundGrid[3][2]", "level");
+        Assert.Equal(Ally().maxLevel, Ally().level);
+        Assert.Equal("Monster reached Max Level!", TextOf("TextToolTip(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void SpendingTheLastActionLetsTheEnemyActThenRestoresTheActions()
+    {
+        StartBattle();
+        BattleManager.script.actions = 1;
+        UseAction("GroundGrid[3][2]", "level");
+        Wait(3);
+        Assert.True(BattleManager.script.enemyTurn);
+        Assert.NotNull(Find("EnemyTurn(Clone)"));
+        Wait(5);
+        Assert.NotEqual(Cell(4, 3), Enemy().monsterGridPosition);
+        Assert.False(BattleManager.script.enemyTurn);
+        Assert.Equal("3/3", TextOf("ActionsLeft"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AnEnemyAttacksWhenItsPatternReachesAnAllyAndWalksOtherwise()
+    {
+        StartBattle();
+        Attack attack = Enemy().GetComponent<Attack>();
+        Assert.False(attack.canCauseDamage(attack.areaAffectedByAttacks()));
+        Enemy().makeEnemyAction();
+        Wait(2);
+        Assert.NotEqual(Cell(4, 3), Enemy().monsterGridPosition);
+        if (Enemy().monsterGridPosition != Cell(4, 2))
+            Enemy().GetComponent<Move>().moveTo(Cell(4, 2));
+        Wait(2);
+        Assert.True(attack.canCauseDamage(attack.areaAffectedByAttacks()));
+        Enemy().makeEnemyAction();
+        Wait(4);
+        Assert.Equal(10 - Enemy().damage, Ally().currentHp);
+        NoErrors();
+    }
+}
+
+public class EndOfBattleTests : Play
+{
+    [Fact]
+    public void KillingTheLastEnemyDropsLootLevelsTheKillerAndTheReloadGrantsThePrize()
+    {
+        StartBattle();
+        UseAction("GroundGrid[3][2]", "move");
+        Click("GroundGrid[3][3]");
+        Wait(3);
+        Enemy().currentHp = 1;
+        UseAction("GroundGrid[3][3]", "attack");
+        Wait(4);
+        Assert.True(Enemy().isDead);
+        Assert.Equal(5, Cell(4, 3).whatIsInside.GetComponent<Item>().soulCristal);
+        Assert.Equal(2, Ally().level);
+        Assert.Equal(1, PlayerPrefs.GetInt("canGetStageClearPrize"));
+        Wait(6);
+        Assert.NotNull(Find("StageClear"));
+        Wait(6);
+        Assert.Equal("Level 2", TextOf("PlayerLevel"));
+        Assert.Equal("120/120", TextOf("SoulCristals"));
+        Assert.Equal(0, PlayerPrefs.GetInt("canGetStageClearPrize"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void LosingTheLastMonsterEndsInGameOverAndTheReloadAppliesThePenalty()
+    {
+        StartBattle();
+        PlayerPrefs.SetInt("PlayerLevel", 5);
+        Ally().currentHp = 1;
+        Ally().makeDamage(3, Enemy());
+        Wait(1.5f);
+        Assert.True(Ally().isDead && Cell(3, 2).whatIsInside.GetComponent<Item>() != null);
+        Assert.Equal(2, Enemy().level);
+        Wait(4.5f);
+        Assert.NotNull(Find("GameOver"));
+        Assert.NotNull(Find("gameOver"));
+        Wait(7);
+        Assert.Equal("Level 2", TextOf("PlayerLevel"));
+        Assert.NotNull(Find("LevelPenalty"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheStageEndsOnlyWhenEveryPlacedEnemyIsDead()
+    {
+        StartBattle();
+        System.Collections.Generic.List<Monster> enemies = BattleManager.script.enemyMonstersOnPlay;
+        Monster first = enemies[0];
+        enemies.Clear();
+        Assert.False(BattleManager.script.checkEndStage());
+        enemies.Add(first);
+        MonsterList.script.setEnemyMonster(1, 6, 4, 1);
+        first.isDead = true;
+        Assert.False(BattleManager.script.checkEndStage());
+        enemies[1].isDead = true;
+        Assert.True(BattleManager.script.checkEndStage());
+        Assert.False(BattleManager.script.checkEndStage());
+        NoErrors();
+    }
+
+    [Fact]
+    public void PrizeAndPenaltyFlagsAreAppliedOnce()
+    {
+        Fresh("stage1");
+        PlayerPrefs.SetInt("PlayerLevel", 10);
+        PlayerPrefs.SetInt("canGetStageClearPrize", 1);
+        PlayerPrefs.SetInt("gameOverPenalty", 1);
+        Load("stage1");
+        Assert.Equal("Level 8", TextOf("PlayerLevel"));
+        Assert.Equal(120, PlayerPrefs.GetInt("soulCristals"));
+        Load("stage1");
+        Assert.Equal("Level 8", TextOf("PlayerLevel"));
+        Assert.Equal(120, PlayerPrefs.GetInt("soulCristals"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TutorialStageButtonPlacesItsMonstersAndTheDemoItsEnemies()
+    {
+        Fresh("stage0");
+        Wait(1);
+        Assert.True(Find("StartBattle") == null);
+        Click("TutorialPlacement");
+        Assert.True(Cell(4, 2).whatIsInside.GetComponent<Monster>().isAlly);
+        Assert.False(Cell(6, 1).whatIsInside.GetComponent<Monster>().isAlly);
+        Assert.NotNull(Cell(1, 1).whatIsInside);
+        Fresh("faseDemo");
+        Wait(2.5f);
+        foreach (int x in new[] { 1, 2, 4, 5 })
+            Assert.Equal("StoneCrow(Clone)", Cell(x, 0).whatIsInside.name);
+        Assert.Equal(7, BattleManager.script.enemyMonstersOnPlay.Count);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CameraFollowsTheActingMonsterAndTheFieldViewClearsTheOverlay()
+    {
+        StartBattle();
+        Click("GroundGrid[3][2]");
+        Wait(2);
+        Assert.Equal(Ally().gameObject, BattleManager.script.monsterToFollow);
+        Assert.InRange(Camera.main.transform.position.y, -3.1f, -2.9f);
+        Click("CancelDisks");
+        Click("GroundGrid[4][3]");
+        Assert.NotNull(Find("Enemy"));
+        Assert.Equal("Enemy Goblim", TextOf("ToolTipName"));
+        Click("ResetMap");
+        Assert.Null(BattleManager.script.monsterToFollow);
+        Assert.Null(Find("MonsterToolTip"));
+        EventSystem.PointerDown(Find("ViewBattleField"), new Vector2(0, 0));
+        Assert.Equal(0, Find("Overlay").GetComponent<CanvasGroup>().alpha);
+        Assert.Null(Find("Clouds"));
+        EventSystem.PointerUp(Find("ViewBattleField"), new Vector2(0, 0));
+        Assert.Equal(1, Find("SkyNight").GetComponent<CanvasGroup>().alpha);
+        Assert.NotNull(Find("Clouds"));
+        Wait(2.5f);
+        Assert.Null(Find("TextToolTip(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void BattleMusicReplacesThePreparationTrackAndEffectsCleanUp()
+    {
+        Fresh("stage1");
+        Wait(2);
+        Click("StartQuest");
+        Wait(2);
+        Click("GroundGrid[3][2]");
+        Click("SetMonster");
+        Assert.NotNull(Find("setMonsterSound(Clone)"));
+        Wait(1.1f);
+        Assert.Null(Find("setMonsterSound(Clone)"));
+        Assert.NotNull(Find("prepareForBattle"));
+        Wait(2);
+        Click("StartBattle");
+        Assert.NotNull(Find("battleInTheForest"));
+        Assert.Null(Find("prepareForBattle"));
+        NoErrors();
+    }
+}

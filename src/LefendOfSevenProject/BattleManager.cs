@@ -328,6 +328,7 @@ namespace LefendOfSevenProject
           IEnumerator GameOverRoutine()
           {
                yield return new WaitForSeconds(5);
+               MusicManager.script.playGameOver();
                gameOverAnim.SetActive(true);
                yield return new WaitForSeconds(4);
 
