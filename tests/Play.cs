@@ -23,11 +23,20 @@ public abstract class Play
         Engine.Frame();
     }
 
-    protected void Fresh(string scene, int seed = 1)
+    // A new save, or one holding the given "key=value" entries, and the scene loaded on it.
+    protected void Fresh(string scene, int seed = 1, params string[] save)
     {
         PlayerPrefs.DeleteAll();
         Engine.Errors.Clear();
+        foreach (string entry in save)
+            PlayerPrefs.SetInt(entry.Split('=')[0], int.Parse(entry.Split('=')[1]));
         Load(scene, seed);
+    }
+
+    // A saved game at the given level.
+    protected void AtLevel(int level, int seed = 1, string scene = "stage1")
+    {
+        Fresh(scene, seed, "SavedGame=1", "PlayerLevel=" + level, "soulCristals=100", "gold=100", "mineLevel=1", "tutorial2=1");
     }
 
     protected static GameObject Find(string name, int n = 1)
