@@ -55,13 +55,7 @@ public class CastleTests : Play
         Assert.NotNull(Find("Night"));
         Assert.NotNull(Find("NightAbove"));
         Assert.Equal(0, PlayerPrefs.GetInt("hora"));
-        Wait(2);
-        Click("StartQuest");
-        Wait(2);
-        Click("GroundGrid[3][2]");
-        Click("SetMonster");
-        Wait(2);
-        Click("StartBattle");
+        PlaceAndStart();
         Assert.True(BattleManager.script.enemyTurn);
         Assert.Null(Find("Night"));
         NoErrors();

@@ -71,6 +71,12 @@ public abstract class Play
     protected void StartBattle(int seed = 1)
     {
         Fresh("stage1", seed);
+        PlaceAndStart();
+        Wait(3);
+    }
+
+    protected static void PlaceAndStart()
+    {
         Wait(2);
         Click("StartQuest");
         Wait(2);
@@ -78,7 +84,6 @@ public abstract class Play
         Click("SetMonster");
         Wait(2);
         Click("StartBattle");
-        Wait(3);
     }
 
     // Taps the monster's tile, picks a disk that offers the action, spins and stops it, and
