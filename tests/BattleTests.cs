@@ -220,6 +220,9 @@ public class ItemAndTurnTests : Play
         Assert.Equal(2, Ally().level);
         Assert.Equal(13, Ally().currentHp);
         Assert.Equal("Lv 2", TextOf("ToolTipLevel"));
+        int damageAfterLevelUp = Ally().damage;
+        Ally().initiateStats();
+        Assert.Equal(Ally().damage, damageAfterLevelUp);
         Ally().level = Ally().maxLevel;
         Wait(3);
         UseAction("GroundGrid[3][2]", "level");
@@ -350,6 +353,7 @@ public class EndOfBattleTests : Play
         Assert.True(Find("StartBattle") == null);
         Click("TutorialPlacement");
         Assert.True(Cell(4, 2).whatIsInside.GetComponent<Monster>().isAlly);
+        Assert.Single(BattleManager.script.monsterOnPlay, Cell(4, 2).whatIsInside.GetComponent<Monster>());
         Assert.False(Cell(6, 1).whatIsInside.GetComponent<Monster>().isAlly);
         Assert.NotNull(Cell(1, 1).whatIsInside);
         Fresh("faseDemo");

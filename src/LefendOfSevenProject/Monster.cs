@@ -158,9 +158,7 @@ namespace LefendOfSevenProject
         public void updateStats()
         {
             hpAtualText.text = currentHp.ToString();
-            // This uses level, not level - 1 as in initiateStats; with startDamage 5,
-            // damagePerLevel 2 and level 3, this gives 11 where initiateStats gives 9.
-            damage = startDamage + (damagePerLevel * level);
+            damage = startDamage + (damagePerLevel * (level - 1));
             updateAttackPattern();
 
             //update attackPatter shown in Monster Selection

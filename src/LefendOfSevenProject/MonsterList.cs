@@ -193,14 +193,11 @@ namespace LefendOfSevenProject
             setMonsterToMap.GetComponent<Monster>().onPlay = true;
             BattleManager.script.GetGroundGrid(GridX, GridY).hasSomething = true;
             BattleManager.script.GetGroundGrid(GridX, GridY).whatIsInside = setMonsterToMap;
-            // This method adds the same Monster to monsterOnPlay twice, here and again below; code
-            // that counts that list sees both entries.
             BattleManager.script.monsterOnPlay.Add(setMonsterToMap.GetComponent<Monster>());
             setMonsterToMap.GetComponent<Monster>().level = monsterLevel;
             setMonsterToMap.GetComponent<Monster>().isAlly = isAlly;
             BattleManager.script.GetGroundGrid(GridX, GridY).setGridColor(isAlly, false);
             MusicManager.script.playSetMonsterSound();
-            BattleManager.script.monsterOnPlay.Add(setMonsterToMap.GetComponent<Monster>());
             // Shows the touch glow only while the player still has actions left this turn.
             if (BattleManager.script.actions > 0)
             {
