@@ -106,6 +106,7 @@ public class SpriteAnimScript : MonoBehaviour
     public void ficaParado()
     {
         rodando = false;
+        StopAllCoroutines();
 
         if (!useUIImages)
         {

@@ -242,6 +242,8 @@ public class QuestTests : Play
         AtLevel(4);
         Assert.Equal(2, BattleManager.script.enemyMonstersOnPlay.Select(enemy => enemy.monsterGridPosition).Distinct().Count());
         Assert.Equal("4", TextOf("QuestActions"));
+        AtLevel(6);
+        Assert.NotNull(Find("Skull(Clone)", 3));
         AtLevel(360);
         Assert.Equal(5, BattleManager.script.enemyMonstersOnPlay.Count);
         Assert.All(BattleManager.script.enemyMonstersOnPlay, enemy => Assert.Equal(30, enemy.level));

@@ -904,7 +904,7 @@ namespace LefendOfSevenProject
 
           public Monster getEnemyOnPlay(int ListIndex)
           {
-               return monsterOnPlay[ListIndex];
+               return enemyMonstersOnPlay[ListIndex];
           }
 
           /// <summary>

@@ -321,14 +321,19 @@ namespace LefendOfSevenProject
                 playerLevelText.text = "Level " + playerLevel.ToString();
             }
 
+            // Only the tier's castle shows, also when the level changes in the scene.
+            foreach (GameObject castle in castlesList)
+            {
+                castle.SetActive(false);
+            }
+            castlesList[0].SetActive(true);
+
             //shorting statement, better performance
             if (playerLevel < 5)
                 return;
 
             if(playerLevel >= 1000)
             {
-                // Only castle 0 is switched off and the new tier switched on; a castle from an
-                // earlier tier that was already active is left on.
                 castlesList[0].gameObject.SetActive(false);
 
                 castlesList[8].gameObject.SetActive(true);

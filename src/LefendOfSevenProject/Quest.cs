@@ -134,7 +134,7 @@ namespace LefendOfSevenProject
                 ActionsPerTurn = 4;
                 MonstersToSet = 2;
                 remainingMonstersToSet = MonstersToSet;
-                enemiesOnPlay = 2;
+                enemiesOnPlay = 3;
                 enemyActions = 2;
 
                 MonsterList.script.setEnemyMonster(1, true, 1);
